@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -35,21 +36,21 @@ public class EnemyTests : SceneTest
         EnemyBasics enemy = Enemy("Grunt", 5);
         EnemyBasics golem = Enemy("Golem", -5);
         Host.Frame();
-        Collide(enemy.gameObject, "OnCollisionStay2D", jhony.gameObject);
+        Collide(enemy.gameObject, "Stay");
         jhony.isSuper = true;
-        Collide(jhony.gameObject, "OnCollisionEnter2D", enemy.gameObject);
+        Collide(jhony.gameObject, "Enter", enemy.gameObject);
         Assert.Equal((30, 20), (enemy.hitDamage, enemy.hitForce));
-        Collide(enemy.gameObject, "OnCollisionStay2D", jhony.gameObject);
+        Collide(enemy.gameObject, "Stay");
         Assert.Equal(50, enemy.hp);
         jhony.playerRigidbody2D.velocity = new Vector2(1, 0);
-        Collide(enemy.gameObject, "OnCollisionStay2D", jhony.gameObject);
+        Collide(enemy.gameObject, "Stay");
         Assert.Equal(20, enemy.hp);
         Assert.Equal(-20, enemy.enemyRigidBody.velocity.x, 3);
         golem.hitDamage = 30;
-        Collide(golem.gameObject, "OnCollisionStay2D", jhony.gameObject);
+        Collide(golem.gameObject, "Stay");
         Assert.Equal(50, golem.hp);
         jhony.isSuper = false;
-        Collide(enemy.gameObject, "OnCollisionStay2D", jhony.gameObject);
+        Collide(enemy.gameObject, "Stay");
         Assert.Equal(20, enemy.hp);
     }
 
@@ -60,21 +61,21 @@ public class EnemyTests : SceneTest
         enemy.gameObject.AddComponent<EnemyMovementChase>();
         enemy.gameObject.AddComponent<EnemyAttackMelee>().hitDamage = 10;
         Host.Frame();
-        Trigger(enemy.gameObject, "OnTriggerEnter2D", jhony.gameObject);
+        Trigger(enemy.gameObject, "Enter");
         Assert.Same(enemy.attackSound, enemy.audioSource.played.Single());
-        Trigger(enemy.gameObject, "OnTriggerStay2D", jhony.gameObject);
+        Trigger(enemy.gameObject, "Stay");
         Assert.Equal(10 - 4 * 0.02f, enemy.transform.position.x, 4);
-        Assert.Equal(180, System.Math.Abs(Angle(enemy.transform)), 2);
+        Assert.Equal(180, Math.Abs(Angle(enemy.transform)), 2);
         Assert.True(enemy.EnemyAnimations.GetBool("IsMoving"));
-        Trigger(enemy.gameObject, "OnTriggerExit2D", jhony.gameObject);
+        Trigger(enemy.gameObject, "Exit");
         Assert.False(enemy.EnemyAnimations.GetBool("IsMoving"));
 
-        Collide(enemy.gameObject, "OnCollisionStay2D", jhony.gameObject);
+        Collide(enemy.gameObject, "Stay");
         Assert.True(enemy.EnemyAnimations.GetBool("Attack"));
         Assert.Equal(90, jhony.hp);
         Assert.True(jhony.playerRigidbody2D.velocity.x < 0);
         jhony.isSuper = true;
-        Collide(enemy.gameObject, "OnCollisionStay2D", jhony.gameObject);
+        Collide(enemy.gameObject, "Stay");
         Assert.Equal(90, jhony.hp);
     }
 
@@ -88,10 +89,10 @@ public class EnemyTests : SceneTest
         wall.layer = 6;
         wall.AddComponent<DestructibleObject>().hitsBeforeDestroy = 5;
         Host.Frame();
-        Collide(enemy.gameObject, "OnCollisionStay2D", wall);
+        Collide(enemy.gameObject, "Stay", wall);
         Assert.Equal(1, chase.chaseSpeed);
         Assert.Equal(4, wall.GetComponent<DestructibleObject>().hitsBeforeDestroy);
-        Collide(enemy.gameObject, "OnCollisionExit2D", wall);
+        Collide(enemy.gameObject, "Exit", wall);
         Assert.Equal(4, chase.chaseSpeed);
     }
 
@@ -100,8 +101,7 @@ public class EnemyTests : SceneTest
     {
         EnemyBasics enemy = Enemy("Patrol", 0, 10);
         var patrol = enemy.gameObject.AddComponent<EnemyPatrol>();
-        patrol.waypoints = new[] { new Vector3(2, 10), new Vector3(4, 10), new Vector3(4, 12) }
-            .Select(p => { var t = new GameObject("Waypoint").transform; t.position = p; return t; }).ToArray();
+        patrol.waypoints = Points(new Vector3(2, 10), new Vector3(4, 10), new Vector3(4, 12));
         var visited = new System.Collections.Generic.List<Vector3>();
         for (int i = 0; i < 8; i++)
         {
@@ -123,20 +123,20 @@ public class EnemyTests : SceneTest
         EnemyBasics enemy = Enemy("Turret", 5, 0, EnemyBulletPrefab());
         enemy.gameObject.AddComponent<EnemyAreaTurret>().turretFireRate = 1;
         Host.Frame();
-        Trigger(enemy.gameObject, "OnTriggerStay2D", jhony.gameObject);
-        Trigger(enemy.gameObject, "OnTriggerStay2D", jhony.gameObject);
-        Assert.Equal(180, System.Math.Abs(Angle(enemy.transform)), 2);
+        Trigger(enemy.gameObject, "Stay");
+        Trigger(enemy.gameObject, "Stay");
+        Assert.Equal(180, Math.Abs(Angle(enemy.transform)), 2);
         GameObject bullet = Named("EnemyBullet(Clone)").Single();
         Assert.Equal(enemy.bulletSpawn.position, bullet.transform.position);
         Assert.Single(enemy.audioSource.played);
         Host.Frame();
         Assert.Equal(5 - 25 * 0.02f, bullet.transform.position.x, 3);
-        Collide(bullet, "OnCollisionEnter2D", jhony.gameObject);
+        Collide(bullet, "Enter");
         Host.Frame();
         Assert.Equal(95, jhony.hp);
         Assert.True(bullet == null);
         Host.Frame(1);
-        Trigger(enemy.gameObject, "OnTriggerStay2D", jhony.gameObject);
+        Trigger(enemy.gameObject, "Stay");
         Assert.Single(Named("EnemyBullet(Clone)"));
         Frames(3, 1);
         Frames(2, 1);
@@ -157,10 +157,10 @@ public class EnemyTests : SceneTest
         attack.stunnedColor = new Color(0, 0, 1, 1);
         Host.Frame();
         Assert.True(golem.isInvincible);
-        Trigger(golem.gameObject, "OnTriggerEnter2D", jhony.gameObject);
+        Trigger(golem.gameObject, "Enter");
         Assert.Equal(0, patrol.patrolSpeed);
         Assert.True(golem.EnemyAnimations.GetBool("Attack"));
-        Assert.Equal(180, System.Math.Abs(Angle(golem.transform)), 2);
+        Assert.Equal(180, Math.Abs(Angle(golem.transform)), 2);
         Host.Frame(1);
         Assert.Single(Named("AreaBullet(Clone)"));
         Assert.Single(golem.audioSource.played);
@@ -169,14 +169,14 @@ public class EnemyTests : SceneTest
         Assert.True(golem.EnemyAnimations.GetBool("IsStunned"));
         Assert.False(golem.isInvincible);
         Assert.Equal(attack.stunnedColor, sprite.color);
-        Trigger(golem.gameObject, "OnTriggerExit2D", jhony.gameObject);
+        Trigger(golem.gameObject, "Exit");
         Frames(2, 1);
         Assert.False(golem.EnemyAnimations.GetBool("IsStunned"));
         Assert.Equal(2, patrol.patrolSpeed);
         Frames(3, 1);
         Assert.Single(golem.audioSource.played);
 
-        Trigger(golem.gameObject, "OnTriggerEnter2D", jhony.gameObject);
+        Trigger(golem.gameObject, "Enter");
         Frames(5, 1);
         Assert.Equal(0, patrol.patrolSpeed);
         Assert.Equal(3, golem.audioSource.played.Count);
@@ -190,7 +190,7 @@ public class EnemyTests : SceneTest
         Host.Frame();
         Host.Frame();
         Assert.True(area.transform.localScale.y > 1.5f);
-        Trigger(area, "OnTriggerEnter2D", jhony.gameObject);
+        Trigger(area, "Enter");
         Assert.Equal(30, jhony.hp);
         Assert.True(jhony.playerRigidbody2D.velocity.x < 0);
         Frames(24);
@@ -209,9 +209,9 @@ public class EnemyTests : SceneTest
         baldhead.target = jhony.transform;
         Host.Frame();
         Assert.Equal(new Vector3(3, 4, 1), gun.transform.position);
-        Trigger(gun, "OnTriggerStay2D", jhony.gameObject);
+        Trigger(gun, "Stay");
         Assert.Equal(Mathf.Atan2(-4, -3) * Mathf.Rad2Deg, Angle(gun.transform), 2);
-        Trigger(gun, "OnTriggerExit2D", jhony.gameObject);
+        Trigger(gun, "Exit");
         Assert.Equal(30, Angle(gun.transform), 2);
     }
 
@@ -222,8 +222,7 @@ public class EnemyTests : SceneTest
         enemy.gameObject.AddComponent<EnemyAreaTurret>().turretFireRate = 1;
         var dragon = enemy.gameObject.AddComponent<Dragon>();
         dragon.DragonAudio = enemy.gameObject.AddComponent<AudioSource>();
-        dragon.waypoints = new[] { new Vector3(12, 0), new Vector3(14, 0), new Vector3(13, 1) }
-            .Select(p => { var t = new GameObject("Waypoint").transform; t.position = p; return t; }).ToArray();
+        dragon.waypoints = Points(new Vector3(12, 0), new Vector3(14, 0), new Vector3(13, 1));
         foreach (int i in new[] { 0, 1, 2, 0 })
         {
             Host.Frame(1);
@@ -231,9 +230,9 @@ public class EnemyTests : SceneTest
         }
         Assert.Equal(0, Angle(enemy.transform), 2);
 
-        Trigger(enemy.gameObject, "OnTriggerEnter2D", jhony.gameObject);
+        Trigger(enemy.gameObject, "Enter");
         Assert.Same(enemy.attackSound, enemy.audioSource.played.Single());
-        Trigger(enemy.gameObject, "OnTriggerStay2D", jhony.gameObject);
+        Trigger(enemy.gameObject, "Stay");
         Assert.False(dragon.DragonAudio.mute);
         Assert.True(enemy.EnemyAnimations.GetBool("IsMoving"));
         Assert.Single(Named("EnemyBullet(Clone)"));
@@ -243,14 +242,14 @@ public class EnemyTests : SceneTest
         Assert.Single(enemy.audioSource.played);
 
         jhony.isPlayerHidden = true;
-        Trigger(enemy.gameObject, "OnTriggerStay2D", jhony.gameObject);
+        Trigger(enemy.gameObject, "Stay");
         Host.Frame(1);
         Assert.True(dragon.DragonAudio.mute);
         Assert.False(enemy.EnemyAnimations.GetBool("IsMoving"));
         Assert.Equal(2, Named("EnemyBullet(Clone)").Length);
 
         jhony.isPlayerHidden = false;
-        Trigger(enemy.gameObject, "OnTriggerExit2D", jhony.gameObject);
+        Trigger(enemy.gameObject, "Exit");
         Host.Frame(1);
         Assert.True(dragon.DragonAudio.mute);
         Assert.Equal(12, enemy.transform.position.x, 3);
@@ -267,7 +266,7 @@ public class EnemyTests : SceneTest
         GameObject trap = Thing("FloorTrap");
         trap.AddComponent<DragonStatueFloorTrap>().dragonStatue = statue;
         Host.Frame();
-        Trigger(trap, "OnTriggerEnter2D", jhony.gameObject);
+        Trigger(trap, "Enter");
         Assert.Equal(new Vector3(7, 7), Named("EnemyBullet(Clone)").Single().transform.position);
     }
 }

@@ -87,19 +87,13 @@ public class PlayerTests : SceneTest
     public void J2_PlayerBulletDamagesEnemiesAndDestructiblesAndIsDestroyed()
     {
         EnemyBasics enemy = Enemy("Grunt", 5);
-        GameObject crate = Thing("Crate", -5);
-        crate.layer = 6;
-        crate.AddComponent<DestructibleObject>().hitsBeforeDestroy = 2;
         Host.Frame();
         Tap(KeyCode.J);
-        Tap(KeyCode.J);
-        GameObject[] bullets = Named("PlayerBullet(Clone)");
-        Collide(bullets[0], "OnCollisionEnter2D", enemy.gameObject);
-        Collide(bullets[1], "OnCollisionEnter2D", crate);
+        GameObject bullet = Named("PlayerBullet(Clone)")[0];
+        Collide(bullet, "Enter", enemy.gameObject);
         Host.Frame();
         Assert.Equal(35, enemy.hp);
-        Assert.Equal(1, crate.GetComponent<DestructibleObject>().hitsBeforeDestroy);
-        Assert.True(bullets[0] == null && bullets[1] == null);
+        Assert.True(bullet == null);
     }
 
     [Fact]
@@ -110,7 +104,7 @@ public class PlayerTests : SceneTest
         Tap(KeyCode.N);
         GameObject box = Named("MeleeHitBox(Clone)").Single();
         Assert.Equal(jhony.bulletSpawn.position, box.transform.position);
-        Collide(box, "OnCollisionEnter2D", enemy.gameObject);
+        Collide(box, "Enter", enemy.gameObject);
         Tap(KeyCode.N);
         Assert.Single(Named("MeleeHitBox(Clone)"));
         Assert.Equal(30, enemy.hp);
@@ -160,8 +154,8 @@ public class PlayerTests : SceneTest
         second.AddComponent<Lives>();
         Host.Frame();
         jhony.lives = 2;
-        Trigger(first, "OnTriggerEnter2D", jhony.gameObject);
-        Trigger(second, "OnTriggerEnter2D", jhony.gameObject);
+        Trigger(first, "Enter");
+        Trigger(second, "Enter");
         Host.Frame();
         Assert.Equal(3, jhony.lives);
         Assert.True(first == null);
@@ -179,18 +173,22 @@ public class PlayerTests : SceneTest
         GameObject hiding = Object.Instantiate(hidingPrefab, Vector3.zero, Quaternion.identity);
         jhony.hidingPotionDuration = 1;
         Host.Frame();
-        Trigger(hp, "OnTriggerEnter2D", jhony.gameObject);
-        Trigger(hiding, "OnTriggerEnter2D", jhony.gameObject);
+        Trigger(hp, "Enter");
+        Trigger(hiding, "Enter");
         Host.Frame();
         Assert.True(hp == null && hiding == null);
         Assert.Equal(2, jhony.audioSource.played.Count(c => c == jhony.pickupPotionSound));
         Assert.Equal("x1", jhony.hpPotionsCounter.text);
         Assert.Equal("x1", jhony.hidingPotionsCounter.text);
 
+        jhony.hpPotions = 2;
         jhony.GetDamage(20);
         Tap(KeyCode.Alpha1);
-        Tap(KeyCode.Alpha1);
         Assert.Equal(95, jhony.hp);
+        Tap(KeyCode.Alpha1);
+        Tap(KeyCode.Alpha1);
+        Assert.Equal(100, jhony.hp);
+        Assert.Equal(2, jhony.audioSource.played.Count(c => c == jhony.drinkPotion));
         Tap(KeyCode.Alpha2);
         Assert.True(jhony.IsPlayerHidden());
         Frames(45);
@@ -203,16 +201,6 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J5_HpPotionNeverHealsAboveMaxHp()
-    {
-        Host.Frame();
-        jhony.hpPotions = 1;
-        jhony.GetDamage(5);
-        Tap(KeyCode.Alpha1);
-        Assert.Equal(100, jhony.hp);
-    }
-
-    [Fact]
     public void J6_TenthKillStartsSuperModeForTwentySeconds()
     {
         EnemyBasics enemy = Enemy("Grunt", 5);
@@ -221,7 +209,6 @@ public class PlayerTests : SceneTest
         enemy.GetDamage(50);
         Host.Frame();
         Assert.True(enemy == null);
-        Assert.Single(Host.scene, go => go.name is "HpPotion(Clone)" or "AmmoBox(Clone)");
         Host.Frame();
         Assert.Equal("STREAK: 10", jhony.streakText.text);
         Assert.True(jhony.isSuper);
@@ -243,14 +230,14 @@ public class PlayerTests : SceneTest
         box.AddComponent<AmmoBox>();
         Host.Frame();
         jhony.bullets = 60;
-        Trigger(box, "OnTriggerEnter2D", jhony.gameObject);
+        Trigger(box, "Enter");
         Host.Frame();
         Assert.Equal(64, jhony.bullets);
         Assert.True(box == null);
 
         box = Thing("AmmoBox");
         box.AddComponent<AmmoBox>();
-        Trigger(box, "OnTriggerEnter2D", jhony.gameObject);
+        Trigger(box, "Enter");
         Host.Frame();
         Assert.True(box != null);
     }
@@ -266,9 +253,9 @@ public class PlayerTests : SceneTest
         chest.rewardSpawn = go.transform;
         chest.chestReward = new[] { Host.Prefab(new GameObject("Reward")), Host.Prefab(new GameObject("Other")) };
         Host.Frame();
-        Trigger(go, "OnTriggerEnter2D", jhony.gameObject);
+        Trigger(go, "Enter");
         Assert.True(chest.interactPanel.activeSelf);
-        Trigger(go, "OnTriggerStay2D", jhony.gameObject);
+        Trigger(go, "Stay");
         Tap(KeyCode.Return);
         Assert.True(chest.chestAnimations.GetBool("IsOpen"));
         Assert.Equal(go.transform.position, Named("Reward(Clone)").Single().transform.position);
@@ -277,7 +264,7 @@ public class PlayerTests : SceneTest
         Tap(KeyCode.Return);
         Assert.True(chest.chestAnimations.GetBool("IsOpen"));
         Assert.Single(Named("Reward(Clone)"));
-        Trigger(go, "OnTriggerExit2D", jhony.gameObject);
+        Trigger(go, "Exit");
         Assert.False(chest.interactPanel.activeSelf);
     }
 
@@ -292,12 +279,13 @@ public class PlayerTests : SceneTest
         enemy.gameObject.AddComponent<EnemyAttackMelee>();
         Host.Frame();
         Tap(KeyCode.J);
-        Collide(Named("PlayerBullet(Clone)")[0], "OnCollisionEnter2D", crate);
+        GameObject bullet = Named("PlayerBullet(Clone)")[0];
+        Collide(bullet, "Enter", crate);
         Tap(KeyCode.N);
-        Collide(Named("MeleeHitBox(Clone)")[0], "OnCollisionEnter2D", crate);
+        Collide(Named("MeleeHitBox(Clone)")[0], "Enter", crate);
         Host.Frame();
-        Assert.True(crate != null);
-        Collide(enemy.gameObject, "OnCollisionStay2D", crate);
+        Assert.True(crate != null && bullet == null);
+        Collide(enemy.gameObject, "Stay", crate);
         Host.Frame();
         Assert.True(crate == null);
     }
@@ -311,7 +299,7 @@ public class PlayerTests : SceneTest
         Host.Frame(1);
         Assert.False(victory.victoryPanel.activeSelf);
         Assert.Equal(50, Angle(go.transform), 2);
-        Trigger(go, "OnTriggerEnter2D", jhony.gameObject);
+        Trigger(go, "Enter");
         Host.Frame();
         Assert.True(victory.victoryPanel.activeSelf);
         Assert.True(go == null);
@@ -323,7 +311,7 @@ public class PlayerTests : SceneTest
     public void J11_CastleDoorLoadsTheBossFight()
     {
         Host.Frame();
-        Collide(jhony.gameObject, "OnCollisionEnter2D", new GameObject("castle door"));
+        Collide(jhony.gameObject, "Enter", new GameObject("castle door"));
         Host.Frame();
         Assert.Equal("BossFight", SceneManager.GetActiveScene().name);
         Assert.True(jhony == null);

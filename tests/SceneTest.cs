@@ -33,18 +33,24 @@ public abstract class SceneTest
         Host.Release(key);
     }
 
-    protected static void Trigger(GameObject go, string message, GameObject other) => go.SendMessage(message, other.GetComponent<Collider2D>());
+    // Sends OnTriggerEnter2D, OnTriggerStay2D or OnTriggerExit2D ("Enter", "Stay", "Exit") from other, Jhony by default.
+    protected void Trigger(GameObject go, string phase, GameObject other = null) =>
+        go.SendMessage("OnTrigger" + phase + "2D", (other ?? jhony.gameObject).GetComponent<Collider2D>());
 
-    protected static void Collide(GameObject go, string message, GameObject other) => go.SendMessage(message, new Collision2D(other));
+    // Sends OnCollisionEnter2D, OnCollisionStay2D or OnCollisionExit2D from other, Jhony by default.
+    protected void Collide(GameObject go, string phase, GameObject other = null) =>
+        go.SendMessage("OnCollision" + phase + "2D", new Collision2D(other ?? jhony.gameObject));
 
-    protected static GameObject Thing(string name, float x = 0, float y = 0, GameObject parent = null)
+    protected static GameObject Thing(string name, float x = 0, float y = 0)
     {
         var go = new GameObject(name);
         go.AddComponent<Collider2D>();
         go.transform.position = new Vector3(x, y);
-        go.transform.SetParent(parent?.transform);
         return go;
     }
+
+    protected static Transform[] Points(params Vector3[] points) =>
+        points.Select(p => { var t = new GameObject("Point").transform; t.position = p; return t; }).ToArray();
 
     protected static AudioClip Clip(string name) => new AudioClip { name = name };
 
