@@ -118,9 +118,12 @@ public class BossTests : SceneTest
     public void J22_BossSummonsBlackHolesAndMinions()
     {
         var (enemy, boss, close) = WokenBoss();
+        boss.direction = new Vector3(1, 0);
         Trigger(enemy.gameObject, "Enter");
         Host.Frame(1);
         for (int i = 0; i < 3; i++) Trigger(enemy.gameObject, "Stay");
+        Assert.Equal(new Vector3(100, 2), enemy.transform.position);
+        Assert.Equal(Mathf.Atan2(-2, -100) * Mathf.Rad2Deg, Angle(enemy.transform), 2);
         Assert.Empty(Named("BlackHole(Clone)"));
         Trigger(enemy.gameObject, "Stay");
         Assert.Equal(new Vector3(50, 1), Named("BlackHole(Clone)").Single().transform.position);

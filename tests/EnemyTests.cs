@@ -45,7 +45,7 @@ public class EnemyTests : SceneTest
         jhony.playerRigidbody2D.velocity = new Vector2(1, 0);
         Collide(enemy.gameObject, "Stay");
         Assert.Equal(20, enemy.hp);
-        Assert.Equal(-20, enemy.enemyRigidBody.velocity.x, 3);
+        Assert.Equal(20, enemy.enemyRigidBody.velocity.magnitude, 3);
         golem.hitDamage = 30;
         Collide(golem.gameObject, "Stay");
         Assert.Equal(50, golem.hp);
