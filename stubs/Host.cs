@@ -42,7 +42,7 @@ namespace UnityEngine
             }
             foreach (Component c in Active(c => c.awoken && !c.started))
             {
-                if (c.started || !c.gameObject.activeInHierarchy) continue;
+                if (!c.gameObject.activeInHierarchy) continue;
                 c.started = true;
                 Call(c, "Start");
             }
@@ -133,7 +133,7 @@ namespace UnityEngine
         {
             foreach (Component c in Active(c => c.started))
             {
-                if (!c.destroyed && c.gameObject.activeInHierarchy) Call(c, method);
+                if (c.gameObject.activeInHierarchy) Call(c, method);
             }
         }
 
