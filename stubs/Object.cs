@@ -59,10 +59,7 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (Component c in copies)
-            {
-                if (c.gameObject.activeInHierarchy) Host.Awake(c);
-            }
+            copies.ForEach(Host.Awake);
             return copy;
         }
 
@@ -87,7 +84,7 @@ namespace UnityEngine
                 map[comp] = clone;
                 copies.Add(clone);
             }
-            foreach (Transform child in o.transform.children.ToArray())
+            foreach (Transform child in o.transform.children)
             {
                 CopyTree(child.gameObject, c.transform, map, copies);
             }
