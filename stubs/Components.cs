@@ -24,7 +24,7 @@ namespace UnityEngine
 
         public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
         {
-            angularVelocity += torque / mass * Scale(mode);
+            angularVelocity += torque / mass * Mathf.Rad2Deg * Scale(mode);
         }
 
         static float Scale(ForceMode2D mode) => mode == ForceMode2D.Impulse ? 1 : Time.deltaTime;

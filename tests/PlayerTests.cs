@@ -15,8 +15,8 @@ public class PlayerTests : SceneTest
         Assert.Equal(0, jhony.transform.position.x, 4);
         Assert.True(jhony.playerAnimations.GetBool("IsMoving"));
         Host.SetAxis("Horizontal", 1);
-        Frames(10);
-        Assert.True(Angle(jhony.transform) < 0);
+        Frames(50);
+        Assert.True(Angle(jhony.transform) < -10);
     }
 
     [Fact]
