@@ -406,7 +406,7 @@ public class Jhony : MonoBehaviour
     private void ReloadPistol()
     {
 
-        if (bullets >= maxBulletsInPistol)
+        if (bullets >= maxBulletsInPistol - bulletsInPistol)
         {
             if (bulletsInPistol == 0)
             {
@@ -422,7 +422,7 @@ public class Jhony : MonoBehaviour
         }
         else
         {
-            bulletsInPistol = bullets;
+            bulletsInPistol += bullets;
             bullets = 0;
         }
 
@@ -431,7 +431,7 @@ public class Jhony : MonoBehaviour
 
     private void ReloadMini()
     {
-        if (bullets >= maxBulletsInMini)
+        if (bullets >= maxBulletsInMini - bulletsInMini)
         {
             if (bulletsInMini == 0)
             {
@@ -447,7 +447,7 @@ public class Jhony : MonoBehaviour
         }
         else
         {
-            bulletsInMini = bullets;
+            bulletsInMini += bullets;
             bullets = 0;
         }
 

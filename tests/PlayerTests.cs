@@ -51,9 +51,10 @@ public class PlayerTests : SceneTest
         Host.Frame();
         Assert.Equal("7|16", jhony.bulletsInPistolCounter.text);
         Assert.Equal(1.5f, bullet.transform.position.y, 3);
+        jhony.bullets = 3;
         Tap(KeyCode.K);
         Host.Frame();
-        Assert.Equal("8|15", jhony.bulletsInPistolCounter.text);
+        Assert.Equal("8|2", jhony.bulletsInPistolCounter.text);
     }
 
     [Fact]
@@ -75,10 +76,13 @@ public class PlayerTests : SceneTest
         Frames(4, 0.06f);
         Assert.Equal(2, Named("PlayerBullet(Clone)").Length);
         Assert.Equal("14|0", jhony.bulletsInMiniCounter.text);
+        jhony.bullets = 3;
+        Tap(KeyCode.K);
         int reloads = jhony.audioSource.played.Count(c => c == jhony.reloadSound);
         Tap(KeyCode.K);
         Assert.Equal(reloads, jhony.audioSource.played.Count(c => c == jhony.reloadSound));
         Tap(KeyCode.E);
+        Assert.Equal("17|0", jhony.bulletsInMiniCounter.text);
         Assert.True(Manager.pistolImage.activeSelf);
         Assert.False(Manager.miniImage.activeSelf);
     }
