@@ -51,7 +51,11 @@ public class Chest : MonoBehaviour
     private void OnTriggerExit2D(Collider2D collision)
     {
         //This method destroys the created interactpanel when the player is not within the chest reward radius
-        interactPanel.SetActive(false);
+        if (collision.gameObject.name == "Jhony")
+        {
+            interactPanel.SetActive(false);
+            isOnArea = false;
+        }
     }
     //This is the method that allows for the interaction of the chest with the player
     void InteractWithChest()
@@ -72,7 +76,7 @@ public class Chest : MonoBehaviour
         chestAnimations.SetBool("IsOpen", true);
         if (!chestOpened)
         {
-            Instantiate(chestReward[Random.Range(0, 1)], rewardSpawn.position, rewardSpawn.rotation);
+            Instantiate(chestReward[Random.Range(0, chestReward.Length)], rewardSpawn.position, rewardSpawn.rotation);
         }
         chestOpened = true;
         isChestOpen = true;

@@ -255,7 +255,8 @@ public class PlayerTests : SceneTest
         chest.interactPanel.SetActive(false);
         chest.chestAnimations = go.AddComponent<Animator>();
         chest.rewardSpawn = go.transform;
-        chest.chestReward = new[] { Host.Prefab(new GameObject("Reward")), Host.Prefab(new GameObject("Other")) };
+        chest.chestReward = new[] { Host.Prefab(new GameObject("Other")), Host.Prefab(new GameObject("Reward")) };
+        Random.InitState(0);
         Host.Frame();
         Trigger(go, "Enter");
         Assert.True(chest.interactPanel.activeSelf);
@@ -270,6 +271,8 @@ public class PlayerTests : SceneTest
         Assert.Single(Named("Reward(Clone)"));
         Trigger(go, "Exit");
         Assert.False(chest.interactPanel.activeSelf);
+        Tap(KeyCode.Return);
+        Assert.True(chest.chestAnimations.GetBool("IsOpen"));
     }
 
     [Fact]
