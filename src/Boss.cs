@@ -184,8 +184,8 @@ public class Boss : MonoBehaviour
             Vector3 Spawn = (transform.position + gameObject.GetComponent<EnemyBasics>().target.transform.position) / 2;
             gameObject.GetComponent<EnemyBasics>().EnemyAnimations.SetTrigger("Summon");
             Instantiate(blackholePrefab, Spawn, Quaternion.identity);
-            timeInArea = 0;
         }
+        timeInArea = 0;
         
     }
 

@@ -60,6 +60,7 @@ public class EnemyBlackHoleAttack : MonoBehaviour
             }
         }
 
+        StopAllCoroutines();
         Destroy(gameObject);
     }
 }

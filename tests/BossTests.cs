@@ -130,8 +130,9 @@ public class BossTests : SceneTest
         Assert.Same(enemy.attackSound, enemy.audioSource.played.Single());
         Assert.True(enemy.EnemyAnimations.GetBool("Summon"));
         close.onCloseRange = true;
-        for (int i = 0; i < 4; i++) Trigger(enemy.gameObject, "Stay");
+        for (int i = 0; i < 5; i++) Trigger(enemy.gameObject, "Stay");
         Assert.Single(Named("BlackHole(Clone)"));
+        Assert.Equal(2, enemy.audioSource.played.Count);
 
         for (int i = 0; i < 3; i++) Trigger(enemy.gameObject, "Exit");
         Host.Frame();
@@ -197,6 +198,7 @@ public class BossTests : SceneTest
         boss.AddComponent<Rigidbody2D>();
         Host.Frame();
         Assert.Equal(40, Angle(hole.transform), 2);
+        Trigger(hole, "Stay");
         Trigger(hole, "Stay");
         Assert.True(jhony.playerRigidbody2D.velocity.x > 0);
         Trigger(left, "Stay");
