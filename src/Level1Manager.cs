@@ -25,11 +25,13 @@ public class Level1Manager : MonoBehaviour
 
     public void BackToMainMenu()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene("MainMenu");
     }
 
     public void Restart()
     {
+        Time.timeScale = 1;
         if (SceneManager.GetActiveScene().name == "BossFight")
         {
             SceneManager.LoadScene("BossFight");

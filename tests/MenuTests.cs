@@ -101,8 +101,10 @@ public class MenuTests : SceneTest
         SceneManager.LoadScene("BossFight");
         Manager.Restart();
         Assert.Equal("BossFight", SceneManager.GetActiveScene().name);
+        Tap(KeyCode.Escape);
         Manager.BackToMainMenu();
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
