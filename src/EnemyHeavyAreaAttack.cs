@@ -6,6 +6,7 @@ public class EnemyHeavyAreaAttack : MonoBehaviour
 {
     public int stunnedTime = 4;
     public bool isOnArea;
+    private bool isAttacking;
 
     public Color stunnedColor;
     public Color resetColor;
@@ -29,6 +30,7 @@ public class EnemyHeavyAreaAttack : MonoBehaviour
 
     private IEnumerator Attack(int stunnedTime)
     {
+        isAttacking = true;
         gameObject.GetComponent<EnemyPatrol>().patrolSpeed = gameObject.GetComponent<EnemyPatrol>().stunnedSpeed;
         TargetPlayer();
         gameObject.GetComponent<EnemyBasics>().EnemyAnimations.SetTrigger("Attack");
@@ -42,6 +44,7 @@ public class EnemyHeavyAreaAttack : MonoBehaviour
         gameObject.GetComponent<EnemyPatrol>().isStunned = false;
         gameObject.GetComponent<EnemyBasics>().EnemyAnimations.SetBool("IsStunned", false);
         gameObject.GetComponent<EnemyPatrol>().patrolSpeed = gameObject.GetComponent<EnemyPatrol>().resetPatrolSpeed;
+        isAttacking = false;
 
         if (isOnArea)
         {
@@ -68,7 +71,10 @@ public class EnemyHeavyAreaAttack : MonoBehaviour
         if (gameObject.name == "Golem" && collision.gameObject.name == "Jhony")
         {
             isOnArea = true;
-            StartCoroutine(Attack(stunnedTime));
+            if (!isAttacking)
+            {
+                StartCoroutine(Attack(stunnedTime));
+            }
         }
     }
 

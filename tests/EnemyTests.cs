@@ -177,6 +177,8 @@ public class EnemyTests : SceneTest
         Assert.Single(golem.audioSource.played);
 
         Trigger(golem.gameObject, "Enter");
+        Trigger(golem.gameObject, "Exit");
+        Trigger(golem.gameObject, "Enter");
         Frames(5, 1);
         Assert.Equal(0, patrol.patrolSpeed);
         Assert.Equal(3, golem.audioSource.played.Count);
