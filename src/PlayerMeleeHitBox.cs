@@ -14,16 +14,29 @@ public class PlayerMeleeHitBox : MonoBehaviour
     public bool wasHitSuccsesfull;
     public int damage;
     public int force;
+    private bool hasStepped;
+    private bool soundPlayed;
     private void Awake()
     {
         // Every strike starts as a miss; only a layer-9 collision turns it into a hit.
         wasHitSuccsesfull = false;
     }
 
+    private void FixedUpdate()
+    {
+        // A collision of this physics step has registered by the next Update.
+        hasStepped = true;
+    }
+
     private void Update()
     {
-        // This runs every frame until the object is gone, so the clip chosen depends on whether a
-        // layer-9 hit has registered by that frame.
+        // The clip is chosen once, on the first frame after a physics step, by whether a layer-9
+        // hit has registered by then.
+        if (!hasStepped || soundPlayed)
+        {
+            return;
+        }
+        soundPlayed = true;
         if(wasHitSuccsesfull==false)
         {
             audioSource.PlayOneShot(noHit);

@@ -118,7 +118,7 @@ public class PlayerTests : SceneTest
         Host.Frame();
         Assert.True(box == null);
         var hitBox = jhony.meleeHitPrefab.GetComponent<PlayerMeleeHitBox>();
-        Assert.All(box.GetComponent<AudioSource>().played, c => Assert.Same(hitBox.hit, c));
+        Assert.Same(hitBox.hit, box.GetComponent<AudioSource>().played.Single());
 
         Frames(30);
         Tap(KeyCode.N);
