@@ -32,6 +32,10 @@ public class TalkToTarget : MonoBehaviour
     /// Only "Intro", "Forest" or "Fountain" make C move the spawn; any other value does nothing.
     /// </summary>
     public string areaPosition;
+    /// <summary>
+    /// C pressed in the area, kept from the frame's Update until a physics step handles it.
+    /// </summary>
+    private bool spawnKeyPressed;
     private void Awake()
     {
         // Hidden at start so the first Return takes the opening branch.
@@ -48,6 +52,7 @@ public class TalkToTarget : MonoBehaviour
     void Update()
     {
         TalkToPlayer();
+        spawnKeyPressed = playerIsOnArea && (spawnKeyPressed || Input.GetKeyDown(KeyCode.C));
     }
 
     void TargetPlayer()
@@ -123,6 +128,7 @@ public class TalkToTarget : MonoBehaviour
     /// </summary>
     public  void ResetText()
     {
+        StopAllCoroutines();
         index = 0;
         dialogueText.text = string.Empty;
         dialogueBox.SetActive(false);
@@ -146,8 +152,9 @@ public class TalkToTarget : MonoBehaviour
             
             // Keeps facing the player on every physics step they remain inside.
             TargetPlayer();
-            if (Input.GetKeyDown(KeyCode.C))
+            if (spawnKeyPressed)
             {
+                spawnKeyPressed = false;
                 if (areaPosition == "Intro")
                 {
                     print("Spawn moved to intro.");
@@ -173,8 +180,7 @@ public class TalkToTarget : MonoBehaviour
         {
             playerIsOnArea = false;
             ResetText();
+            interactPanel.SetActive(false);
         }
-        // Runs for any collider leaving, not only the player.
-        interactPanel.SetActive(false);
     }
 }

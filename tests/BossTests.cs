@@ -59,15 +59,16 @@ public class BossTests : SceneTest
         Assert.Equal("", talk.dialogueText.text);
         Assert.True(talk.dialogueHasFinished);
 
-        Host.Press(KeyCode.C);
+        Tap(KeyCode.C);
+        Trigger(talk.gameObject, "Stay");
         Trigger(talk.gameObject, "Stay");
         Assert.Equal(180, System.Math.Abs(Angle(talk.transform)), 2);
         Assert.Equal(1, jhony.currentSpawnIndex);
-        Assert.Contains(jhony.setCheckpointSound, jhony.audioSource.played);
+        Assert.Single(jhony.audioSource.played, jhony.setCheckpointSound);
         talk.areaPosition = "Boss";
+        Tap(KeyCode.C);
         Trigger(talk.gameObject, "Stay");
         Assert.Equal(1, jhony.currentSpawnIndex);
-        Host.Release(KeyCode.C);
 
         Tap(KeyCode.Return);
         Trigger(talk.gameObject, "Exit");
