@@ -49,6 +49,7 @@ public class Jhony : MonoBehaviour
     public int hidingPotions;
     public int hidingPotionDuration = 10;
     public bool isPlayerHidden;
+    private int hidingPotionsActive;
     public Text hidingPotionsCounter;
 
     public float stamina = 1;
@@ -282,7 +283,7 @@ public class Jhony : MonoBehaviour
     {
         isSuper = true;
         UnMuteSuperAudio();
-        energyColor.gameObject.GetComponentInChildren<Image>().color = new Color(255, 180, 0, 1);
+        energyColor.gameObject.GetComponentInChildren<Image>().color = new Color(1, 180 / 255f, 0, 1);
         yield return new WaitForSeconds(20);
       
         MuteSuperAudio();
@@ -581,8 +582,9 @@ public class Jhony : MonoBehaviour
             audioSource.PlayOneShot(drinkPotion);
             hidingPotions -= 1;
             isPlayerHidden = true;
+            hidingPotionsActive++;
             yield return new WaitForSeconds(duration);
-            isPlayerHidden = false;
+            isPlayerHidden = --hidingPotionsActive > 0;
 
         }  
     }
