@@ -41,7 +41,7 @@ public class BossCloseCombat : MonoBehaviour
     void ImpulseStrike()
     {
        
-        Vector2 direction = (Vector2)(gameObject.GetComponentInParent<EnemyBasics>().target.position - transform.position).normalized;
+        Vector2 direction = (gameObject.GetComponentInParent<EnemyBasics>().target.position - transform.position).normalized;
         gameObject.GetComponentInParent<EnemyBasics>().enemyRigidBody.AddForce(direction * impulseForce, ForceMode2D.Impulse);
         
     }

@@ -29,7 +29,7 @@ public class Dragon : MonoBehaviour
             return;
         }
         //Movement of the enemy for patrol
-        transform.position = Vector3.MoveTowards(transform.position, waypoints[waypointIndex].position, patrolSpeed * Time.deltaTime);;
+        transform.position = Vector3.MoveTowards(transform.position, waypoints[waypointIndex].position, patrolSpeed * Time.deltaTime);
 
         //If enemy is neough on the way point spawn position will increment the index of waypoint
         if (Vector3.Distance(transform.position, waypoints[waypointIndex].position) < 0.2f)

@@ -38,7 +38,7 @@ public class EnemyBlackHoleAttack : MonoBehaviour
 
     IEnumerator BlackHoleAttack(float duration)
     {
-        Vector2 forceDirection = (Vector2)(transform.position - target.transform.position).normalized;
+        Vector2 forceDirection = (transform.position - target.transform.position).normalized;
         target.GetComponent<Rigidbody2D>().AddForce(forceDirection * pullForce, ForceMode2D.Force);
         yield return new WaitForSeconds(duration);
         Explode();
@@ -54,7 +54,7 @@ public class EnemyBlackHoleAttack : MonoBehaviour
         {
             if (hit.gameObject.name != "SmallArea" && hit.attachedRigidbody != null && hit.gameObject != gameObject && hit.gameObject.name != "Boss")
             {
-                Vector2 forceDirection = (Vector2)(hit.transform.position - transform.position).normalized * pullForce;
+                Vector2 forceDirection = (hit.transform.position - transform.position).normalized * pullForce;
                 hit.GetComponent<Rigidbody2D>().AddForce(forceDirection, ForceMode2D.Impulse);
              
             }
