@@ -98,7 +98,7 @@ public class Jhony : MonoBehaviour
         fireRateTimer = fullAutoFireRate;
         equippedWeapon = "Pistol";
         bullets = 16;
-        bulletsInPistol = 8;
+        bulletsInPistol = maxBulletsInPistol;
         bulletsInMini = 0;
     }
 
@@ -212,7 +212,7 @@ public class Jhony : MonoBehaviour
 
     private void ManageLives()
     {
-        if (lives > 3)
+        if (lives > maxLives)
         {
             lives = maxLives;
         }
