@@ -38,7 +38,7 @@ public class BossTests : SceneTest
     }
 
     [Fact]
-    public void J20_DialogueTypesLineByLineAndCheckpointsMoveTheSpawn()
+    public void DialogueTypesLineByLineAndCheckpointsMoveTheSpawn()
     {
         TalkToTarget talk = Talker("Guide", 5, "Forest", 0.1f, "Hello", "Bye");
         Host.Frame();
@@ -76,7 +76,7 @@ public class BossTests : SceneTest
     }
 
     [Fact]
-    public void J21_FinishedFakeBossDialogueWakesTheBoss()
+    public void FinishedFakeBossDialogueWakesTheBoss()
     {
         EnemyBasics boss = Enemy("Boss", 100, 2);
         boss.maxHp = 500;
@@ -99,7 +99,7 @@ public class BossTests : SceneTest
     }
 
     [Fact]
-    public void J22_BossWandersStaysInItsRoomAndTurnsFromWalls()
+    public void BossWandersStaysInItsRoomAndTurnsFromWalls()
     {
         var (enemy, boss, _) = WokenBoss();
         boss.direction = new Vector3(1, 0);
@@ -116,7 +116,7 @@ public class BossTests : SceneTest
     }
 
     [Fact]
-    public void J22_BossSummonsBlackHolesAndMinions()
+    public void BossSummonsBlackHolesAndMinions()
     {
         var (enemy, boss, close) = WokenBoss();
         boss.direction = new Vector3(1, 0);
@@ -148,7 +148,7 @@ public class BossTests : SceneTest
     }
 
     [Fact]
-    public void J22_BossEscapesInTurnAndHealsEachHundredHpLost()
+    public void BossEscapesInTurnAndHealsEachHundredHpLost()
     {
         var (enemy, boss, _) = WokenBoss();
         foreach (int i in new[] { 0, 1, 2, 0 })
@@ -166,7 +166,7 @@ public class BossTests : SceneTest
     }
 
     [Fact]
-    public void J22_CloseCombatHurtsJhonyAndMayTeleportOrLunge()
+    public void CloseCombatHurtsJhonyAndMayTeleportOrLunge()
     {
         var (enemy, boss, close) = WokenBoss();
         Collide(close.gameObject, "Stay");
@@ -186,7 +186,7 @@ public class BossTests : SceneTest
     }
 
     [Fact]
-    public void J22_BlackHoleSpinsPullsAndExplodes()
+    public void BlackHoleSpinsPullsAndExplodes()
     {
         GameObject hole = Thing("BlackHole", 3);
         hole.AddComponent<Rigidbody2D>();
@@ -213,7 +213,7 @@ public class BossTests : SceneTest
     }
 
     [Fact]
-    public void J23_CameraFollowsJhonyTheCorridorAndTheCutscene()
+    public void CameraFollowsJhonyTheCorridorAndTheCutscene()
     {
         var cam = new GameObject("Main Camera");
         cam.transform.position = new Vector3(0, 0, -10);

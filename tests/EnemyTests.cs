@@ -13,7 +13,7 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void J12_DamageKillsDropsLootAndFeedsTheStreakUnlessInvincible()
+    public void DamageKillsDropsLootAndFeedsTheStreakUnlessInvincible()
     {
         EnemyBasics enemy = Enemy("Grunt", 5, 1);
         Host.Frame();
@@ -31,7 +31,7 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void J12_SuperJhonyMovingAgainstAnEnemyHurtsIt()
+    public void SuperJhonyMovingAgainstAnEnemyHurtsIt()
     {
         EnemyBasics enemy = Enemy("Grunt", 5);
         EnemyBasics golem = Enemy("Golem", -5);
@@ -55,7 +55,7 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void J13_ChaserRunsAtJhonyAndHitsHimUnlessSuper()
+    public void ChaserRunsAtJhonyAndHitsHimUnlessSuper()
     {
         EnemyBasics enemy = Enemy("Chaser", 10);
         enemy.gameObject.AddComponent<EnemyMovementChase>();
@@ -80,7 +80,7 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void J13_ChaserSlowsOnWallsItBreaksAndSpeedsUpAfter()
+    public void ChaserSlowsOnWallsItBreaksAndSpeedsUpAfter()
     {
         EnemyBasics enemy = Enemy("Chaser", 10);
         var chase = enemy.gameObject.AddComponent<EnemyMovementChase>();
@@ -97,7 +97,7 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void J14_PatrolWalksItsWaypointsThereAndBack()
+    public void PatrolWalksItsWaypointsThereAndBack()
     {
         EnemyBasics enemy = Enemy("Patrol", 0, 10);
         var patrol = enemy.gameObject.AddComponent<EnemyPatrol>();
@@ -118,7 +118,7 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void J15_TurretFiresAtItsRateAndItsBulletsHurtJhony()
+    public void TurretFiresAtItsRateAndItsBulletsHurtJhony()
     {
         EnemyBasics enemy = Enemy("Turret", 5, 0, EnemyBulletPrefab());
         enemy.gameObject.AddComponent<EnemyAreaTurret>().turretFireRate = 1;
@@ -144,7 +144,7 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void J16_GolemAttacksThenIsStunnedAndVulnerable()
+    public void GolemAttacksThenIsStunnedAndVulnerable()
     {
         GameObject area = Thing("AreaBullet");
         area.AddComponent<EnemyAreaBullet>();
@@ -185,7 +185,7 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void J16_AreaBulletGrowsHurtsAndKnocksJhonyAndFades()
+    public void AreaBulletGrowsHurtsAndKnocksJhonyAndFades()
     {
         GameObject area = Thing("AreaBullet", 3);
         area.AddComponent<EnemyAreaBullet>();
@@ -200,7 +200,7 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void J17_BaldheadSitsOnItsBodyAndAimsAtJhony()
+    public void BaldheadSitsOnItsBodyAndAimsAtJhony()
     {
         var body = new GameObject("Body");
         body.transform.position = new Vector3(3, 4);
@@ -218,7 +218,7 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void J18_DragonPatrolsInALoopAndChasesAVisibleJhony()
+    public void DragonPatrolsInALoopAndChasesAVisibleJhony()
     {
         EnemyBasics enemy = Enemy("Dragon", 10, 0, EnemyBulletPrefab());
         enemy.gameObject.AddComponent<EnemyAreaTurret>().turretFireRate = 1;
@@ -258,7 +258,7 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void J19_FloorTrapMakesTheStatueFireOnce()
+    public void FloorTrapMakesTheStatueFireOnce()
     {
         var statue = new GameObject("DragonStatue");
         var shoot = statue.AddComponent<DragonTrapShoot>();

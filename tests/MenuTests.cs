@@ -26,7 +26,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J24_StartScreenFadesTheLogoThenShowsTheMenu()
+    public void StartScreenFadesTheLogoThenShowsTheMenu()
     {
         IntroSceneManager intro = Intro("StartScreen", true);
         Assert.Same(intro.logoSound, intro.logoSource.played[0]);
@@ -51,7 +51,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J25_MenuButtonsLoadTheirScenesAndQuit()
+    public void MenuButtonsLoadTheirScenesAndQuit()
     {
         var go = new GameObject("Menu");
         var menu = go.AddComponent<StartScreenManager>();
@@ -75,7 +75,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J26_EscapePausesAndResumesAndTheMenuButtonsWork()
+    public void EscapePausesAndResumesAndTheMenuButtonsWork()
     {
         Host.Frame();
         Assert.False(Manager.pausePanel.activeSelf);
@@ -108,7 +108,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J27_DropdownSampleWritesBothValuesOrAnError()
+    public void DropdownSampleWritesBothValuesOrAnError()
     {
         var go = new GameObject("DropdownSample");
         var sample = go.AddComponent<DropdownSample>();
@@ -128,7 +128,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J28_PhoneNumberValidatorFormatsDigitsAndRejectsTheRest()
+    public void PhoneNumberValidatorFormatsDigitsAndRejectsTheRest()
     {
         var validator = new TMP_PhoneNumberValidator();
         string text = "";

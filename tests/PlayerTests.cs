@@ -6,7 +6,7 @@ using Xunit;
 public class PlayerTests : SceneTest
 {
     [Fact]
-    public void J1_VerticalAxisPushesAlongFacingAndHorizontalTurns()
+    public void VerticalAxisPushesAlongFacingAndHorizontalTurns()
     {
         Host.Frame();
         Host.SetAxis("Vertical", 1);
@@ -20,7 +20,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J1_DashNeedsEnergyOver15AndCostsNothingInSuperMode()
+    public void DashNeedsEnergyOver15AndCostsNothingInSuperMode()
     {
         Host.Frame();
         Host.SetAxis("Vertical", 1);
@@ -41,7 +41,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J2_PistolFiresABulletPerPressAndReloads()
+    public void PistolFiresABulletPerPressAndReloads()
     {
         Host.Frame();
         Tap(KeyCode.J);
@@ -58,7 +58,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J2_MiniFiresWhileHeldAtItsRateAndEmptyClipOrReserveDoNothing()
+    public void MiniFiresWhileHeldAtItsRateAndEmptyClipOrReserveDoNothing()
     {
         Host.Frame();
         Tap(KeyCode.E);
@@ -88,7 +88,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J2_PlayerBulletDamagesEnemiesAndDestructiblesAndIsDestroyed()
+    public void PlayerBulletDamagesEnemiesAndDestructiblesAndIsDestroyed()
     {
         EnemyBasics enemy = Enemy("Grunt", 5);
         Host.Frame();
@@ -101,7 +101,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J3_MeleeHitBoxHitsAnEnemyOnceStaminaAllowsAndIsGoneAfterATenthOfASecond()
+    public void MeleeHitBoxHitsAnEnemyOnceStaminaAllowsAndIsGoneAfterATenthOfASecond()
     {
         EnemyBasics enemy = Enemy("Grunt", 0, 2);
         Host.Frame();
@@ -127,7 +127,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J4_DamageCostsALifeAndRespawnsThenDeathPausesTheGame()
+    public void DamageCostsALifeAndRespawnsThenDeathPausesTheGame()
     {
         Host.Frame();
         jhony.GetDamage(30);
@@ -150,7 +150,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J4_LivesPickupAddsALifeUpToMaxLives()
+    public void LivesPickupAddsALifeUpToMaxLives()
     {
         GameObject first = Thing("Lives");
         first.AddComponent<Lives>();
@@ -167,7 +167,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J5_PotionsArePickedUpAndDrunk()
+    public void PotionsArePickedUpAndDrunk()
     {
         GameObject hpPrefab = Host.Prefab(Thing("HpPotion"));
         hpPrefab.AddComponent<Potion>();
@@ -205,7 +205,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J6_TenthKillStartsSuperModeForTwentySeconds()
+    public void TenthKillStartsSuperModeForTwentySeconds()
     {
         EnemyBasics enemy = Enemy("Grunt", 5);
         Host.Frame();
@@ -228,7 +228,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J7_AmmoBoxFillsTheReserveUpToMaxBullets()
+    public void AmmoBoxFillsTheReserveUpToMaxBullets()
     {
         GameObject box = Thing("AmmoBox");
         box.AddComponent<AmmoBox>();
@@ -247,7 +247,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J8_ChestOpensWithItsRewardOnceAndCloses()
+    public void ChestOpensWithItsRewardOnceAndCloses()
     {
         GameObject go = Thing("Chest", 3);
         var chest = go.AddComponent<Chest>();
@@ -276,7 +276,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J9_DestructibleObjectFallsOnTheNthHitFromAnySource()
+    public void DestructibleObjectFallsOnTheNthHitFromAnySource()
     {
         GameObject crate = Thing("Crate", 0, 2);
         crate.layer = 6;
@@ -298,7 +298,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J10_VictorySpinsShowsThePanelAndLeadsToTheStartScreen()
+    public void VictorySpinsShowsThePanelAndLeadsToTheStartScreen()
     {
         GameObject go = Thing("Victory");
         var victory = go.AddComponent<Victory>();
@@ -315,7 +315,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J11_CastleDoorLoadsTheBossFight()
+    public void CastleDoorLoadsTheBossFight()
     {
         Host.Frame();
         Collide(jhony.gameObject, "Enter", new GameObject("castle door"));
@@ -326,7 +326,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void J29_InstaDestroyIsGoneAfterItsFirstFrame()
+    public void InstaDestroyIsGoneAfterItsFirstFrame()
     {
         var go = new GameObject("Flash");
         go.AddComponent<InstaDestroy>();
